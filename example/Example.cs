@@ -87,18 +87,10 @@ public class Example
                     break;
                 case "hold":
                     var keys = words.Skip(1).SkipLast(1).Select(Key).ToList();
-                    var seconds = Number(words, words.Length - 1);
-                    keys.ForEach(k => Input.SetKey(k, true));
-                    Frames(seconds);
-                    keys.ForEach(k => Input.SetKey(k, false));
-                    Frames(frameTime);
+                    Hold(keys, Number(words, words.Length - 1));
                     break;
                 case "press":
-                    var key = Key(Word(words, 1, "key"));
-                    Input.SetKey(key, true);
-                    Frames(frameTime);
-                    Input.SetKey(key, false);
-                    Frames(frameTime);
+                    Hold(new List<KeyCode> { Key(Word(words, 1, "key")) }, frameTime);
                     break;
                 case "click":
                     var button = Find(Word(words, 1, "object"));
@@ -158,6 +150,15 @@ public class Example
     private static void Frames(float seconds)
     {
         for (int i = 0; i < Math.Round(seconds / frameTime); i++) Engine.Frame(frameTime);
+    }
+
+    // The keys stay down for the given seconds, then go up in one more frame.
+    private static void Hold(List<KeyCode> keys, float seconds)
+    {
+        keys.ForEach(k => Input.SetKey(k, true));
+        Frames(seconds);
+        keys.ForEach(k => Input.SetKey(k, false));
+        Frames(frameTime);
     }
 
     private static string Word(string[] words, int index, string what) =>
