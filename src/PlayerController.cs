@@ -36,7 +36,7 @@ public class PlayerController : MonoBehaviour
         float shootMod = 10f;
         float posMod = -0.25f;
         shootPosition = new Vector3(posMod, 0f, 0.50f);
-        shootDirection = new Vector3(0,0, 1f*shootMod);
+        shootDirection = new Vector3(0,0, shootMod);
     }
 
     // Update is called once per frame
@@ -56,9 +56,9 @@ public class PlayerController : MonoBehaviour
         
         blinkingTime -= Time.deltaTime;
         shootAnim -= Time.deltaTime;
-        sprite = (0);
+        sprite = 0;
 
-        float speedMod = (0);
+        float speedMod = 0;
         float shootMod = 10f;
         float posMod = -0.25f;
         if (blinkingTime > 0)
@@ -95,40 +95,40 @@ public class PlayerController : MonoBehaviour
             {
                 // Right and left move along z, up and down along x, with speedMod giving the sign.
                 dir = Vector3.forward;
-                sprite = (1);
-                speedMod = (1);
+                sprite = 1;
+                speedMod = 1;
                 shootPosition = new Vector3(posMod, 0f,0.50f);
-                shootDirection = new Vector3(0,0, 1f*shootMod);
+                shootDirection = new Vector3(0,0, shootMod);
                 spriteHolder.transform.localScale = new Vector3(scale.x,scale.y,scale.z);
             }
 
             if (Input.GetKey(KeyCode.A) || Input.GetKey(KeyCode.LeftArrow))
             {
                 dir = Vector3.forward;
-                sprite = (1);
-                speedMod = (-1f);
+                sprite = 1;
+                speedMod = -1f;
                 shootPosition = new Vector3(posMod, 0f,-0.50f);
-                shootDirection = new Vector3(0,0, -1f*shootMod);
+                shootDirection = new Vector3(0,0, -shootMod);
                 spriteHolder.transform.localScale = new Vector3(scale.x,scale.y,-scale.z);
             }
 
             if (Input.GetKey(KeyCode.W) || Input.GetKey(KeyCode.UpArrow))
             {
                 dir = Vector3.left;
-                sprite = (1);
-                speedMod = (1f);
+                sprite = 1;
+                speedMod = 1f;
                 shootPosition = new Vector3(posMod-0.5f, 0f,0f);
-                shootDirection = new Vector3(-1f*shootMod,0, 0);
+                shootDirection = new Vector3(-shootMod,0, 0);
                 spriteHolder.transform.localScale = new Vector3(scale.x,scale.y,-scale.z);
             }
 
             if (Input.GetKey(KeyCode.S) || Input.GetKey(KeyCode.DownArrow))
             {
                 dir = Vector3.left;
-                sprite = (1);
-                speedMod = (-1f);
+                sprite = 1;
+                speedMod = -1f;
                 shootPosition = new Vector3(posMod-0.5f, 0f,0f);
-                shootDirection = new Vector3(1f*shootMod,0, 0);
+                shootDirection = new Vector3(shootMod,0, 0);
                 spriteHolder.transform.localScale = new Vector3(scale.x,scale.y,scale.z);
             }
             
@@ -138,10 +138,10 @@ public class PlayerController : MonoBehaviour
                 audioSource.clip = shootClip;
                 audioSource.Play();
             shootAnim = 0.25f;
-            GameObject NP = Instantiate(blastPrefab);
-            NP.transform.position = spriteHolder.transform.position+shootPosition;
-            NP.GetComponent<BlastBehaviour>().elementId = Global.selectedElement;
-            NP.GetComponent<BlastBehaviour>().direction = shootDirection;
+            GameObject blast = Instantiate(blastPrefab);
+            blast.transform.position = spriteHolder.transform.position+shootPosition;
+            blast.GetComponent<BlastBehaviour>().elementId = Global.selectedElement;
+            blast.GetComponent<BlastBehaviour>().direction = shootDirection;
             reload = 0.35f;
         }
         }
@@ -152,7 +152,7 @@ public class PlayerController : MonoBehaviour
         transform.Translate(dir * speedMod * Time.deltaTime * 4f);
 
         if(shootAnim>0){
-            sprite = (2);
+            sprite = 2;
         }
 
         idle.SetActive(sprite==0);
