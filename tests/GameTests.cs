@@ -7,13 +7,13 @@ using Xunit;
 // Global and the scene are static: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// A test for each job, through the example's scene and commands, then the rules they rest on.
-public class JobTests
+// A test for each thing the game does, through the example's scene and commands, then its rules.
+public class GameTests
 {
     private static readonly Dictionary<FieldInfo, object> start = typeof(Global).GetFields().ToDictionary(f => f, f => f.GetValue(null));
     private readonly Example game;
 
-    public JobTests()
+    public GameTests()
     {
         foreach (var field in start) field.Key.SetValue(null, field.Value);
         game = new Example();
